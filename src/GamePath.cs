@@ -1,0 +1,7 @@
+public enum GamePath : int
+{
+    None = 0,
+    Alex = 1,
+    Milan = 2,
+    Enrique = 3
+}

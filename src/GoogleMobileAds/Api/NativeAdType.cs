@@ -1,0 +1,9 @@
+namespace GoogleMobileAds.Api
+{
+    using UnityEngine;
+
+    public enum NativeAdType : int
+    {
+        CustomTemplate
+    }
+}

@@ -1,0 +1,5 @@
+public enum Language : int
+{
+    English = 0,
+    Serbian = 1
+}

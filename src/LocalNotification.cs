@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class LocalNotification : MonoBehaviour
+{
+    public static LocalNotification instance;
+    public string gameName;
+    public string descriptionText;
+
+    // Use this for initialization
+    void Start()
+    {
+        instance = this;
+    }
+
+    public void SetNotification(int ID, string title, string description, int delayInMinutes)
+    {
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+
+        AndroidJavaObject CurrentContext = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
+        CurrentContext.CallStatic("setNotification", ID, title, description, delayInMinutes, jo);
+    }
+
+    public void SetNotificationWithRepeat()
+    {
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+
+        AndroidJavaObject CurrentContext = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
+        CurrentContext.CallStatic("setNotificationWithThreeDayRepetition", gameName, descriptionText, jo);
+    }
+
+    public void CancelNotifications(int ID)
+    {
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+
+        AndroidJavaObject CurrentContext = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
+        CurrentContext.CallStatic("CancelNotification", ID, jo);
+        CurrentContext.CallStatic("cancelBadge", jo);
+    }
+}

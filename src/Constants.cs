@@ -29,8 +29,8 @@ public class Constants : MonoBehaviour
     public static string BG_BALCONY_SEA = "balconysea";
     public static string BG_BEACH = "beach";
     public static string BG_BIRTHDAY = "birthday";
-    public static string BG_CAR = "cafe";
-    public static string BG_CAFE = "car";
+    public static string BG_CAR = "car";
+    public static string BG_CAFE = "cafe";
     public static string BG_CLASSROOM = "classroom";
     public static string BG_GRADUATION = "graduation";
     public static string BG_HALLWAY = "hallway";

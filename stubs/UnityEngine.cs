@@ -169,18 +169,21 @@ namespace UnityEngine
             }
         }
 
+        static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
+
         // Calls one of Unity's messages (or an Invoke target), private ones included, if the script has it.
         internal void Send(string method, params object[] args)
         {
-            for (Type t = GetType(); t != null; t = t.BaseType)
+            (Type, string, int) key = (GetType(), method, args.Length);
+            if (!messages.TryGetValue(key, out MethodInfo m))
             {
-                MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-                if (m == null) continue;
-                try { m.Invoke(this, args); }
-                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-                return;
+                for (Type t = GetType(); t != null && m == null; t = t.BaseType)
+                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                messages[key] = m;
             }
+            try { m?.Invoke(this, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
     }
 

@@ -1,0 +1,65 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ImageAnimatorTests : GameTest
+{
+    static ImageAnimator Animator(WrapMode wrap)
+    {
+        UnityHost.Launch(Constants.GAME_SCENE);
+        GameObject go = new GameObject("Animated");
+        go.SetActive(false);
+        go.AddComponent<Image>();
+        ImageAnimator animator = go.AddComponent<ImageAnimator>();
+        animator.bPlayOnStart = false;
+        animator.defaultWrapMode = WrapMode.PingPong;
+        animator.animList = new[]
+        {
+            new ImageAnimator.ImageAnimation { animName = "idle", images = new[] { new Sprite("i") }, fps = 10 },
+            new ImageAnimator.ImageAnimation { animName = "walk", images = new[] { new Sprite("a"), new Sprite("b"), new Sprite("c") }, wrapMode = wrap, fps = 10 }
+        };
+        go.SetActive(true);
+        return animator;
+    }
+
+    // The frame shown now and after each tenth of a second.
+    static string Frames(ImageAnimator animator, int count)
+    {
+        string frames = animator.GetComponent<Image>().sprite.name;
+        for (int i = 1; i < count; i++)
+        {
+            UnityHost.Run(0.1f);
+            frames += animator.GetComponent<Image>().sprite.name;
+        }
+        return frames;
+    }
+
+    [Theory]
+    [InlineData(WrapMode.Loop, "abcabca")]
+    [InlineData(WrapMode.Once, "abccccc")]
+    [InlineData(WrapMode.PingPong, "abcbabc")]
+    [InlineData(WrapMode.Default, "abcbabc")]
+    public void PlayByNameShowsTheFramesInItsWrapMode(WrapMode wrap, string frames)
+    {
+        ImageAnimator animator = Animator(wrap);
+        animator.Play("walk");
+        Assert.Equal(frames, Frames(animator, 7));
+    }
+
+    [Fact]
+    public void PauseResumesFromTheSameFrameAndStopFromTheFirst()
+    {
+        ImageAnimator animator = Animator(WrapMode.Loop);
+        animator.Play(1);
+        UnityHost.Run(0.1f);
+        animator.Pause();
+        UnityHost.Run(0.3f);
+        Assert.False(animator.isPlaying);
+        animator.Play(1);
+        Assert.Equal("bca", Frames(animator, 3));
+        animator.Stop();
+        animator.Play(1);
+        Assert.Equal("ab", Frames(animator, 2));
+        Assert.Equal("walk", animator.Playing());
+    }
+}

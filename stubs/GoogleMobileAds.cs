@@ -24,7 +24,7 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize SmartBanner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom, BottomRight }
+    public enum AdPosition { BottomRight }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {

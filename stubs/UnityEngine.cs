@@ -242,7 +242,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => UnityHost.FrameTime;
-        public static float time => (float)UnityHost.Now;
     }
 
     public static class Debug
@@ -319,7 +318,7 @@ namespace UnityEngine
         public static Color white => new Color(1, 1, 1, 1);
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute

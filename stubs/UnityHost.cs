@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class UnityHost
     {
-        public const float FrameTime = 1f / 30f;
+        internal const float FrameTime = 1f / 30f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -20,7 +20,7 @@ namespace UnityEngine
         static int frame;
         internal static string activeScene;
 
-        public static double Now => frame / 30.0;
+        internal static double Now => frame / 30.0;
         public static bool quitCalled { get; internal set; }
         public static List<GameObject> GameObjects => objects.ToList();
 

@@ -10,7 +10,8 @@ namespace UnityEngine
 {
     public static class UnityHost
     {
-        internal const float FrameTime = 1f / 30f;
+        const int FramesPerSecond = 30;
+        internal const float FrameTime = 1f / FramesPerSecond;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -20,7 +21,7 @@ namespace UnityEngine
         static int frame;
         internal static string activeScene;
 
-        internal static double Now => frame / 30.0;
+        internal static double Now => (double)frame / FramesPerSecond;
         public static bool quitCalled { get; internal set; }
         public static List<GameObject> GameObjects => objects.ToList();
 
@@ -49,7 +50,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Math.Ceiling(seconds * 30 - 1e-3); i++) Frame();
+            for (int i = 0; i < Math.Ceiling(seconds * FramesPerSecond - 1e-3); i++) Frame();
         }
 
         public static void Frame()

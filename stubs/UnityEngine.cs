@@ -41,8 +41,7 @@ namespace UnityEngine
             {
                 if (g.activeInHierarchy)
                     foreach (Behaviour b in g.components.OfType<Behaviour>()) b.Activated(false);
-                g.destroyed = true;
-                g.components.ForEach(c => c.destroyed = true);
+                g.MarkDestroyed();
                 UnityHost.objects.Remove(g);
             }
             target.transform.SetParent(null);
@@ -99,6 +98,12 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public T GetComponentInChildren<T>() => Tree().SelectMany(g => g.components.OfType<T>()).FirstOrDefault();
+
+        internal void MarkDestroyed()
+        {
+            destroyed = true;
+            components.ForEach(c => c.destroyed = true);
+        }
 
         internal List<GameObject> Tree() => new[] { this }.Concat(transform.children.SelectMany(t => t.gameObject.Tree())).ToList();
 

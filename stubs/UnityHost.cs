@@ -30,11 +30,7 @@ namespace UnityEngine
         // Starts the app afresh: no objects, coroutines, scene loads or shared ad objects from before.
         public static void Launch(string firstScene)
         {
-            foreach (GameObject g in objects)
-            {
-                g.destroyed = true;
-                g.components.ForEach(c => c.destroyed = true);
-            }
+            objects.ForEach(g => g.MarkDestroyed());
             objects.Clear();
             coroutines.Clear();
             loads.Clear();

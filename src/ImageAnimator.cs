@@ -164,6 +164,7 @@ public class ImageAnimator : MonoBehaviour
             iLastAnimation = animIndex;
             bChangingFrame = false;
             iFrame = 0;
+            pong = false;
         }
 
         if (!bChangingFrame)

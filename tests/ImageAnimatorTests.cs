@@ -15,7 +15,7 @@ public class ImageAnimatorTests : GameTest
         animator.defaultWrapMode = WrapMode.PingPong;
         animator.animList = new[]
         {
-            new ImageAnimator.ImageAnimation { animName = "idle", images = new[] { new Sprite("i") }, fps = 10 },
+            new ImageAnimator.ImageAnimation { animName = "idle", images = new[] { new Sprite("x"), new Sprite("y"), new Sprite("z") }, fps = 10 },
             new ImageAnimator.ImageAnimation { animName = "walk", images = new[] { new Sprite("a"), new Sprite("b"), new Sprite("c") }, wrapMode = wrap, fps = 10 }
         };
         go.SetActive(true);
@@ -47,7 +47,7 @@ public class ImageAnimatorTests : GameTest
     }
 
     [Fact]
-    public void PauseResumesFromTheSameFrameAndStopFromTheFirst()
+    public void PauseResumesFromTheSameFrameStopAndAnotherAnimationFromTheFirst()
     {
         ImageAnimator animator = Animator(WrapMode.Loop);
         animator.Play(1);
@@ -61,5 +61,9 @@ public class ImageAnimatorTests : GameTest
         animator.Play(1);
         Assert.Equal("ab", Frames(animator, 2));
         Assert.Equal("walk", animator.Playing());
+        animator.Play("idle");
+        Assert.Equal("xyzy", Frames(animator, 4));
+        animator.Play("walk");
+        Assert.Equal("abca", Frames(animator, 4));
     }
 }

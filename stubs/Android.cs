@@ -1,6 +1,7 @@
 // Stand-in for the Android device, reached through Unity's Java bridge (AndroidJavaClass,
 // AndroidJavaObject), and for the Android permissions plug-in. There is no Java VM here: static fields
-// answer from the device's own table, calls are printed, and the permission dialog waits for the host.
+// answer from the device's own table, calls are printed (getPackageName answers the app's identifier),
+// and the permission dialog waits for the host.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -37,6 +38,7 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args)
         {
             Console.WriteLine("[android] " + className + "." + methodName + "(" + string.Join(", ", args.Select(Show)) + ")");
+            if (methodName == "getPackageName") return (T)(object)Application.identifier;
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className) : default;
         }
 

@@ -56,11 +56,12 @@ public static class Program
         Console.WriteLine("  buttons: " + string.Join(" ", buttons));
     }
 
-    // Active, and neither it nor a parent scaled to zero.
+    // Active, and neither it nor a parent scaled to zero or slid off screen: the menu's Animator
+    // plays no clips here, so the menu shows only after its trigger "MenuOn".
     static bool Visible(GameObject go)
     {
         for (Transform t = go.transform; t != null; t = t.parent)
-            if (t.localScale == Vector3.zero) return false;
+            if (t.localScale == Vector3.zero || (t.GetComponent<Animator>() is Animator menu && menu.lastTrigger != "MenuOn")) return false;
         return go.activeInHierarchy;
     }
 

@@ -171,6 +171,7 @@ public class ImageAnimator : MonoBehaviour
         {
             bChangingFrame = true;
             bPlaying = true;
+            bPaused = false;
             if (pong ? iFrame <= -1 : iFrame >= spriteAnim.images.Length)
             {
                 switch (wrap)
@@ -206,6 +207,11 @@ public class ImageAnimator : MonoBehaviour
             {
                 StartCoroutine(ChangeSprite(animIndex));
             }
+            else
+            {
+                bPlaying = false;
+                iFrame = 0;
+            }
         }
     }
 
@@ -230,9 +236,8 @@ public class ImageAnimator : MonoBehaviour
     {
         StopAllCoroutines();
         bPlaying = false;
-        bPaused = false;
+        bPaused = true;
         bChangingFrame = false;
-        pong = false;
     }
 
     /// <summary>

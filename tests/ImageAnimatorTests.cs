@@ -34,16 +34,20 @@ public class ImageAnimatorTests : GameTest
         return frames;
     }
 
+    // Played again, a running animation goes on and one that has ended starts over.
     [Theory]
-    [InlineData(WrapMode.Loop, "abcabca")]
-    [InlineData(WrapMode.Once, "abccccc")]
-    [InlineData(WrapMode.PingPong, "abcbabc")]
-    [InlineData(WrapMode.Default, "abcbabc")]
-    public void PlayByNameShowsTheFramesInItsWrapMode(WrapMode wrap, string frames)
+    [InlineData(WrapMode.Loop, "abcabca", "abc")]
+    [InlineData(WrapMode.Once, "abccccc", "abc")]
+    [InlineData(WrapMode.PingPong, "abcbabc", "cba")]
+    [InlineData(WrapMode.Default, "abcbabc", "cba")]
+    public void PlayByNameShowsTheFramesInItsWrapMode(WrapMode wrap, string frames, string again)
     {
         ImageAnimator animator = Animator(wrap);
         animator.Play("walk");
         Assert.Equal(frames, Frames(animator, 7));
+        Assert.Equal(wrap != WrapMode.Once, animator.isPlaying);
+        animator.Play("walk");
+        Assert.Equal(again, Frames(animator, 3));
     }
 
     [Fact]

@@ -12,7 +12,7 @@ public class SaveLoadData : MonoBehaviour
         if (File.Exists(Application.persistentDataPath + "/saved_game.vp"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/saved_game.vp", FileMode.Open, FileAccess.ReadWrite);
+            using FileStream file = File.Open(Application.persistentDataPath + "/saved_game.vp", FileMode.Open, FileAccess.ReadWrite);
 
             current_Save = bf.Deserialize(file) as DataStorage;
             DataStorage.instance = current_Save;

@@ -22,7 +22,7 @@ public class LocalizationManager : MonoBehaviour
 
         if (filePath.Contains("://") || filePath.Contains(":///"))
         {
-            UnityWebRequest www = UnityWebRequest.Get(filePath);
+            using UnityWebRequest www = UnityWebRequest.Get(filePath);
             yield return www.SendWebRequest();
             dataAsJson = www.downloadHandler.text;
         }

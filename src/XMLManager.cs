@@ -144,7 +144,7 @@ public class XMLManager : MonoBehaviour
 
         if (filePath.Contains("://") || filePath.Contains(":///"))
         {
-            UnityWebRequest www = UnityWebRequest.Get(filePath);
+            using UnityWebRequest www = UnityWebRequest.Get(filePath);
             yield return www.SendWebRequest();
             dataAsXml = www.downloadHandler.text;
         }
@@ -172,7 +172,7 @@ public class XMLManager : MonoBehaviour
 
         if (filePath.Contains("://") || filePath.Contains(":///"))
         {
-            UnityWebRequest www = UnityWebRequest.Get(filePath);
+            using UnityWebRequest www = UnityWebRequest.Get(filePath);
             yield return www.SendWebRequest();
             dataAsXml = www.downloadHandler.data;
         }

@@ -34,7 +34,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         string url;
         public DownloadHandler downloadHandler { get; private set; }
@@ -46,6 +46,9 @@ namespace UnityEngine.Networking
             downloadHandler = new DownloadHandler { data = File.ReadAllBytes(new Uri(url).LocalPath) };
             return new UnityWebRequestAsyncOperation { isDone = true };
         }
+
+        // Releases the downloaded data, as Unity releases its native buffers.
+        public void Dispose() => downloadHandler = null;
     }
 
     public class DownloadHandler

@@ -252,7 +252,7 @@ public class UIManager : MonoBehaviour
 
     public void ChangeName(string name)
     {
-        player_Name.name = name;
+        player_Name.text = name;
     }
 
     public void SubmitName(string name) // potvrda potvrde imena

@@ -65,7 +65,7 @@ public class Constants : MonoBehaviour
     public static string JSON_PATH = "JSONFiles/";
     public static string XML_EXTENSION = ".xml";
     public static string PLAYER = "PLAYER";
-    public static string HH_SS_MM = "{0:00}:{1:00}:{2:00}";
+    public static string HH_MM_SS = "{0:00}:{1:00}:{2:00}";
     public static string PERMISSION_WRITE_EXTERNAL_STORAGE = "android.permission.WRITE_EXTERNAL_STORAGE";
 
     public static int[] episode_Timer = { 0, 10, 15, 25, 120, 195, 240, 265, 300, 360, 380 };

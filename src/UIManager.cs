@@ -92,7 +92,7 @@ public class UIManager : MonoBehaviour
             if (timer > 0)
             {
                 timer -= Time.deltaTime;
-                unlock_Timer.text = string.Format(Constants.HH_SS_MM, Mathf.FloorToInt(timer / 3600), Mathf.FloorToInt((timer % 3600) / 60), Mathf.FloorToInt(timer % 60));
+                unlock_Timer.text = string.Format(Constants.HH_MM_SS, Mathf.FloorToInt(timer / 3600), Mathf.FloorToInt((timer % 3600) / 60), Mathf.FloorToInt(timer % 60));
             }
             else
             {
@@ -337,7 +337,7 @@ public class UIManager : MonoBehaviour
             if (!episode.coutdown_Started)
             {
                 int value = Constants.episode_Timer[episode.episode_ID - 1];
-                unlock_Timer.text = string.Format(Constants.HH_SS_MM, Mathf.RoundToInt(value / 60), Mathf.RoundToInt(value % 60), Mathf.RoundToInt(((value * 60) % 60)));
+                unlock_Timer.text = string.Format(Constants.HH_MM_SS, Mathf.RoundToInt(value / 60), Mathf.RoundToInt(value % 60), Mathf.RoundToInt(((value * 60) % 60)));
                 episode.countdown_Timer = DateTime.Now.AddMinutes(Constants.episode_Timer[episode.episode_ID - 1]);
                 unlock_Episode_Panel.transform.GetChild(0).gameObject.GetComponent<Button>().onClick.AddListener(() => UnlockEpisode(tempID));
             }

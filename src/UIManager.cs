@@ -98,8 +98,8 @@ public class UIManager : MonoBehaviour
             {
                 timer_Started = false;
                 timer = 0;
-                Episodes test = DataStorage.instance.episode_List.Find(ep => ep.episode_ID == DataStorage.instance.episode_To_Unlock); // epizoda ce se automatski otkljucati, kada timer dode do 0
-                test.episode_Locked = false;
+                Episodes episode = DataStorage.instance.episode_List.Find(ep => ep.episode_ID == DataStorage.instance.episode_To_Unlock); // epizoda ce se automatski otkljucati, kada timer dode do 0
+                episode.episode_Locked = false;
                 UpdateUnlockPage();
             }
         }
@@ -161,9 +161,9 @@ public class UIManager : MonoBehaviour
 
     public void UnlockEpisode(int episodeID) // otkljucava epizodu
     {
-        Episodes test = DataStorage.instance.episode_List.Find(ep => ep.episode_ID == episodeID);
-        test.countdown_Timer = DateTime.Now.AddMinutes(Constants.episode_Timer[episodeID - 1]);
-        test.coutdown_Started = true;
+        Episodes episode = DataStorage.instance.episode_List.Find(ep => ep.episode_ID == episodeID);
+        episode.countdown_Timer = DateTime.Now.AddMinutes(Constants.episode_Timer[episodeID - 1]);
+        episode.coutdown_Started = true;
 
         try
         {
@@ -302,21 +302,21 @@ public class UIManager : MonoBehaviour
 
     private void UpdateEpisodes() // metoda azuriranja epizoda na home screenu, prikaz zakljucane epizode
     {
-        int unlocken = 0;
+        int unlockedCount = 0;
         for (int i = 0; i < episode_Holder.transform.childCount; i++) // prikazuje lokote i spriecava da se klikne/otvori epizoda, 
         {                                                             // ukoliko je za nju vezan lokot
-            Episodes temp = DataStorage.instance.episode_List.Find(ep => ep.episode_ID == i + 1);
-            episode_Locks[i].SetActive(temp.episode_Locked);
-            if (!temp.episode_Locked)
+            Episodes episode = DataStorage.instance.episode_List.Find(ep => ep.episode_ID == i + 1);
+            episode_Locks[i].SetActive(episode.episode_Locked);
+            if (!episode.episode_Locked)
             {
-                unlocken++;
+                unlockedCount++;
             }
-            episode_Holder.transform.GetChild(i).gameObject.GetComponent<Button>().interactable = !temp.episode_Locked;
+            episode_Holder.transform.GetChild(i).gameObject.GetComponent<Button>().interactable = !episode.episode_Locked;
         }
 
         // pomjera se holder tako da se vidi posljednja otkljucana epizoda
         float parentWidth = episode_Holder.transform.GetChild(0).gameObject.GetComponent<RectTransform>().sizeDelta.x;
-        episode_Holder.GetComponent<RectTransform>().localPosition = new Vector3(-(parentWidth * (unlocken - 1) + (unlocken - 1) * episode_Holder.GetComponent<HorizontalLayoutGroup>().spacing), 0, 0);
+        episode_Holder.GetComponent<RectTransform>().localPosition = new Vector3(-(parentWidth * (unlockedCount - 1) + (unlockedCount - 1) * episode_Holder.GetComponent<HorizontalLayoutGroup>().spacing), 0, 0);
     }
 
     private void UpdateUnlockPage() // azuiriranje stranice za otkljucavanje epizoda
@@ -387,8 +387,8 @@ public class UIManager : MonoBehaviour
             try
             {
                 LocalNotification.instance.CancelNotifications(1);
-                int x = (int)episode.countdown_Timer.Subtract(DateTime.Now).TotalMinutes;
-                LocalNotification.instance.SetNotification(1, Application.productName, "New Episode Unlocked!", x);
+                int delayInMinutes = (int)episode.countdown_Timer.Subtract(DateTime.Now).TotalMinutes;
+                LocalNotification.instance.SetNotification(1, Application.productName, "New Episode Unlocked!", delayInMinutes);
             }
             catch (Exception e)
             {

@@ -215,7 +215,7 @@ public class AdvertisementManager : MonoBehaviour
         AdRequest request = new AdRequest.Builder().Build();
         adMob_Interstitial_1.LoadAd(request);
         // The handler is attached to the new object only, so no object gets two subscriptions.
-        adMob_Interstitial_1.OnAdClosed += AdMob_Insterstitial_1_OnAdClosed;
+        adMob_Interstitial_1.OnAdClosed += AdMob_Interstitial_1_OnAdClosed;
     }
 
     bool ShowAdmobInterstitial_1()
@@ -241,7 +241,7 @@ public class AdvertisementManager : MonoBehaviour
         }
     }
 
-    private void AdMob_Insterstitial_1_OnAdClosed(object sender, EventArgs e)
+    private void AdMob_Interstitial_1_OnAdClosed(object sender, EventArgs e)
     {
         // Only this interstitial uses the delayed fade. The other two fade out at once.
         FadeOut(true);
@@ -293,7 +293,7 @@ public class AdvertisementManager : MonoBehaviour
         adMob_Interstitial_3 = new InterstitialAd(AdMobInterstitialID_3);
         AdRequest request = new AdRequest.Builder().Build();
         adMob_Interstitial_3.LoadAd(request);
-        adMob_Interstitial_3.OnAdClosed += AdMob_Insterstitial_3_OnAdClosed;
+        adMob_Interstitial_3.OnAdClosed += AdMob_Interstitial_3_OnAdClosed;
     }
 
     bool ShowAdmobInterstitial_3()
@@ -316,7 +316,7 @@ public class AdvertisementManager : MonoBehaviour
         }
     }
 
-    private void AdMob_Insterstitial_3_OnAdClosed(object sender, EventArgs e)
+    private void AdMob_Interstitial_3_OnAdClosed(object sender, EventArgs e)
     {
         FadeOut();
         DestroyAdmobInterstitial_3();

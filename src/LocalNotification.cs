@@ -17,8 +17,8 @@ public class LocalNotification : MonoBehaviour
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject CurrentContext = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
-        CurrentContext.CallStatic("setNotification", ID, title, description, delayInMinutes, jo);
+        AndroidJavaObject alarmReceiver = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
+        alarmReceiver.CallStatic("setNotification", ID, title, description, delayInMinutes, jo);
     }
 
     public void SetNotificationWithRepeat()
@@ -26,8 +26,8 @@ public class LocalNotification : MonoBehaviour
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject CurrentContext = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
-        CurrentContext.CallStatic("setNotificationWithThreeDayRepetition", gameName, descriptionText, jo);
+        AndroidJavaObject alarmReceiver = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
+        alarmReceiver.CallStatic("setNotificationWithThreeDayRepetition", gameName, descriptionText, jo);
     }
 
     public void CancelNotifications(int ID)
@@ -35,8 +35,8 @@ public class LocalNotification : MonoBehaviour
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject CurrentContext = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
-        CurrentContext.CallStatic("CancelNotification", ID, jo);
-        CurrentContext.CallStatic("cancelBadge", jo);
+        AndroidJavaObject alarmReceiver = new AndroidJavaObject("com.myawesomenotifications.AlarmReceiver");
+        alarmReceiver.CallStatic("CancelNotification", ID, jo);
+        alarmReceiver.CallStatic("cancelBadge", jo);
     }
 }

@@ -1,4 +1,4 @@
-public enum GamePath : int
+public enum GamePath
 {
     None = 0,
     Alex = 1,

@@ -1,4 +1,4 @@
-public enum Language : int
+public enum Language
 {
     English = 0,
     Serbian = 1

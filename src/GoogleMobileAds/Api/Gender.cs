@@ -3,7 +3,7 @@ namespace GoogleMobileAds.Api
     /// <summary>
     /// Specifies a visitor’s gender.
     /// </summary>
-    public enum Gender : int
+    public enum Gender
     {
         /// <summary>
         /// The value for gender is unknown.

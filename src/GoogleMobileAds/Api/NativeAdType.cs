@@ -2,7 +2,7 @@ namespace GoogleMobileAds.Api
 {
     using UnityEngine;
 
-    public enum NativeAdType : int
+    public enum NativeAdType
     {
         CustomTemplate
     }
